@@ -1,0 +1,18 @@
+using UnityEngine;
+using System.Collections;
+
+public class IndicatorScript : MonoBehaviour {
+
+	void Start () {
+		StartCoroutine ("Blink");
+	}
+	IEnumerator Blink()
+	{
+		yield return new WaitForSeconds (0.5f);
+		gameObject.SetActive (!gameObject.activeSelf);
+		StartCoroutine ("Blink");
+	}
+	void Update () {
+	
+	}
+}

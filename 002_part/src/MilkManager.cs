@@ -1,0 +1,139 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class MilkManager : MonoBehaviour {
+
+    public bool isFilled, isEmpty;
+    public float MilkBottles_Required;
+    public int MilkBottles_Current, DropPointsLeft;
+    public GameObject HouseDropPoints, ShopDropPoints, HousesLeft_Text;
+    GameObject MilkLeft_Text;
+    public GameObject MilkFill_Slider, TankFill_Slider;
+
+    public float rate, ttime;
+    public static int emptyCount;
+
+    void Start()
+    {
+        emptyCount = 0;
+        rate = 0;
+        MilkLeft_Text = GameObject.Find("MilkBottleNum");
+        MilkFill_Slider = GameObject.Find("FillSlider");
+        HousesLeft_Text = GameObject.Find("DropPoints_Num");
+
+    }
+
+
+    void OnTriggerStay(Collider collide)
+    {
+
+        if (collide.gameObject.tag == "Vehicle" && !isFilled)
+        {
+            if (collide.gameObject.GetComponent<Rigidbody>().velocity.magnitude < 4)
+            {
+                FillMilkShop();
+
+            }
+
+        }
+        if (collide.gameObject.tag =="Player")
+        {
+
+            EmptyMilkTanker();
+        }
+    }
+
+    void OnTriggerExit(Collider collide)
+    {
+        if (collide.gameObject.tag == "Vehicle" && !isFilled)
+        {
+
+            MilkFill_Slider.SetActive(false);  
+
+        }
+    }
+
+    IEnumerator Delay()
+    {
+        yield return new WaitForSeconds(3);
+        emptyCount++;
+        Debug.Log(emptyCount);
+
+    }
+    public void EmptyMilkTanker()
+    {
+        rate += Time.deltaTime;
+        if (Application.loadedLevel == 1)
+        {
+            TankFill_Slider.GetComponent<Image>().fillAmount = (Mathf.Lerp(1, 0, rate / 10));
+        }
+        if (Application.loadedLevel == 3)
+        {
+
+            if (emptyCount == 0)
+            {
+
+                TankFill_Slider.GetComponent<Image>().fillAmount = (Mathf.Lerp(1.0f, 0.7f, rate / 5));
+                if (TankFill_Slider.GetComponent<Image>().fillAmount == 0.7f && gameObject.GetComponent<Renderer>().GetComponent<Collider>())
+                {
+
+                    gameObject.GetComponent<Collider>().enabled = false;
+                    StartCoroutine("Delay");
+                }
+            }
+            if (emptyCount == 1)
+            {
+                TankFill_Slider.GetComponent<Image>().fillAmount = (Mathf.Lerp(0.7f, 0.3f, rate / 5));
+                if (TankFill_Slider.GetComponent<Image>().fillAmount == 0.3f && gameObject.GetComponent<Renderer>().GetComponent<Collider>())
+                {
+
+                    gameObject.GetComponent<Collider>().enabled = false;
+                    StartCoroutine("Delay");
+                }
+            }
+            if (emptyCount == 2)
+            {
+                TankFill_Slider.GetComponent<Image>().fillAmount = (Mathf.Lerp(0.3f, 0, rate / 5));
+                if (TankFill_Slider.GetComponent<Image>().fillAmount == 0 && gameObject.GetComponent<Renderer>().GetComponent<Collider>())
+                {
+
+                    gameObject.GetComponent<Collider>().enabled = false;
+                    
+                }
+            }
+        }
+
+        if (TankFill_Slider.GetComponent<Image>().fillAmount == 0 && gameObject.GetComponent<Renderer>().GetComponent<Collider>())
+        {
+                
+                gameObject.GetComponent<Collider>().enabled = false;
+            if(Application.loadedLevel ==2 || Application.loadedLevel == 4)
+            {
+                GameObject.Find("GameManager").GetComponent<GameManager>().StartCoroutine("LevelComplete");
+            }
+        }
+
+
+    }
+    public void FillMilkShop()
+    {
+        MilkFill_Slider.SetActive(true);
+        rate += Time.deltaTime;
+        MilkFill_Slider.GetComponent<Slider>().maxValue = (MilkBottles_Required);
+        MilkFill_Slider.GetComponent<Slider>().value = (Mathf.Lerp(0, MilkBottles_Required, rate / (MilkBottles_Required)));
+        MilkBottles_Current = (int)MilkFill_Slider.GetComponent<Slider>().value;
+        if (MilkBottles_Current == MilkBottles_Required)
+        {
+            isFilled = true;
+            gameObject.GetComponent<Renderer>().enabled = false;
+            MilkFill_Slider.SetActive(false);
+        }
+    }
+    void FixedUpdate()
+    {
+        MilkLeft_Text.GetComponent<Text>().text = MilkBottles_Current.ToString();
+        HousesLeft_Text.GetComponent<Text>().text = DropPointsLeft.ToString() + "/" + MilkBottles_Required.ToString();
+    }
+}
