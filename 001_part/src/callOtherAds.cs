@@ -76,7 +76,7 @@ public class callOtherAds : MonoBehaviour {
 		{
 			ConsoliAds.Instance.ShowInterstitial (SCREEN.LEVEL_FAIL); 
 		}
-		FirebaseAnalytics.LogEvent("LevelProgression" , "Completed" , "Level " + PlayerPrefs.GetInt("CurrentLevel",1));
+		FirebaseAnalytics.LogEvent("LevelProgression" , "Failed" , "Level " + PlayerPrefs.GetInt("CurrentLevel",1));
 		print ("fail Call");
 	}
 	void ShowVideo()

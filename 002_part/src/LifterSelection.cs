@@ -2,9 +2,11 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using GSSAndroidInApp;
 
-public class LifterSelection : MonoBehaviour
+public class LifterSelection : MonoBehaviour, IinAppPurchaseEvents
 {
+	public string UnlockAllId;
 	public GameObject[] Characters;
 	public GameObject[] locks;
 	public GameObject lifterPanel;
@@ -204,6 +206,7 @@ public class LifterSelection : MonoBehaviour
 	}
     public void UnlockAllBtnPressed()
     {
+        AndroidInAppPurchases.PurchaseItem(UnlockAllId, this);
     }
     public void PurchaseSuccessful(string id)
     {

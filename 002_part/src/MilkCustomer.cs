@@ -67,7 +67,7 @@ public class MilkCustomer : MonoBehaviour
                 MilkDrop_Slider.SetActive(false);
                 if (MilkShop.GetComponent<MilkManager>().DropPointsLeft == MilkShop.GetComponent<MilkManager>().MilkBottles_Required)
                 {
-                    GameObject.Find("GameManager").GetComponent<GameManager>().StartCoroutine("LevelComplete");
+                    GameObject.Find("GameManager").GetComponent<GameManager>().LevelSuccess();
                 }
             }
         }

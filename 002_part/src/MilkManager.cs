@@ -111,7 +111,7 @@ public class MilkManager : MonoBehaviour {
                 gameObject.GetComponent<Collider>().enabled = false;
             if(Application.loadedLevel ==2 || Application.loadedLevel == 4)
             {
-                GameObject.Find("GameManager").GetComponent<GameManager>().StartCoroutine("LevelComplete");
+                GameObject.Find("GameManager").GetComponent<GameManager>().LevelSuccess();
             }
         }
 

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CanMoveAnimal : MonoBehaviour
+{
+    public bool canMove = true;
+}
