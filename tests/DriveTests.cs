@@ -18,6 +18,7 @@ public class DriveTests : Scene
         d.GM.Bus.SendMessage("OnCollisionEnter", new Collision { gameObject = go, relativeVelocity = new Vector3(0, 0, speed) });
     }
 
+
     [Fact]
     public void LevelSetUpFollowsTruckLevelAndCharacter()
     {
@@ -42,6 +43,7 @@ public class DriveTests : Scene
         Assert.Equal(GameManager.GameState.InGame, gm.gameState);
     }
 
+
     [Fact]
     public void EngineStartShowsGameplayUiTwoSecondsLater()
     {
@@ -64,6 +66,7 @@ public class DriveTests : Scene
         Assert.Equal(Shown, d.UI.bottomBar.transform.localPosition);
     }
 
+
     [Fact]
     public void CountdownFailsAtOneSecond()
     {
@@ -81,6 +84,7 @@ public class DriveTests : Scene
         Assert.Equal("00:01", t.countDownText.text);
         Assert.Equal(Shown, d.UI.LevelFailPanel.transform.localPosition);
     }
+
 
     [Fact]
     public void StopZoneHoldsTheBusWhileTheDogCrosses()
@@ -140,6 +144,7 @@ public class DriveTests : Scene
         return d;
     }
 
+
     [Fact]
     public void EndPointAfterLastStopSucceeds()
     {
@@ -156,6 +161,7 @@ public class DriveTests : Scene
         Assert.Equal(4, PlayerPrefs.GetInt("UnlockedLevel"));
         Assert.Equal(4000, PlayerPrefs.GetInt("Coins"));
     }
+
 
     [Fact]
     public void TrafficDamagesAndWaterFails()
@@ -175,6 +181,7 @@ public class DriveTests : Scene
         Assert.Equal("Truck Crashed", d.UI.gameoverText.text);
         Assert.Equal(0, Time.timeScale);
     }
+
 
     [Fact]
     public void HeightLiftsFillsAndFailsWhenFallen()
@@ -202,6 +209,7 @@ public class DriveTests : Scene
         Assert.Equal(2, Log.ToString().Split("LEVEL FAILED=").Length);
     }
 
+
     [Fact]
     public void CountdownShowsTenMinutesAndSixtyAsZero()
     {
@@ -214,6 +222,7 @@ public class DriveTests : Scene
         Assert.Equal("10:59", t.countDownText.text);
     }
 
+
     [Fact]
     public void DamageOfExactlyZeroCrashes()
     {
@@ -223,6 +232,7 @@ public class DriveTests : Scene
         Assert.Equal("Truck Crashed", d.UI.gameoverText.text);
         Assert.Equal(GameManager.GameState.LevelFail, d.GM.gameState);
     }
+
 
     [Fact]
     public void LevelTenSuccessLayout()

@@ -6,6 +6,7 @@ public class GarageTests : Scene
 {
     static GameObject N() => new GameObject();
 
+
     [Fact]
     public void TruckTwoIsBoughtAndTooFewCoinsWarnForHalfASecond()
     {
@@ -37,6 +38,7 @@ public class GarageTests : Scene
         garage.trucksSelected(); Assert.True(garage.trucks.activeSelf && !garage.characters.activeSelf);
     }
 
+
     [Fact]
     public void CharactersSlideOneAtATimeAreBoughtSelectedAndLeadOn()
     {
@@ -65,6 +67,7 @@ public class GarageTests : Scene
         l.back(); Assert.Equal(0, Application.loadedLevel);
     }
 
+
     [Fact]
     public void UnlockAllWaitsForThePurchase()
     {
@@ -74,6 +77,7 @@ public class GarageTests : Scene
         l.PurchaseSuccessful("all"); for (int i = 1; i < 4; i++) Assert.Equal(1, PlayerPrefs.GetInt("Lifter" + i + "Unlock"));
         Assert.False(l.lockImage.activeSelf || l.unlockAll.activeSelf);
     }
+
 
     [Fact]
     public void RewardedVideoAddsCoinsUnlessAdsAreRemoved()

@@ -26,6 +26,7 @@ public class IntroTests : Scene
         return s;
     }
 
+
     [Fact]
     public void PlayerMeetsFarmerDialogueIsTypedAndTheDriveLoads()
     {

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+
 public class MenuTests : Scene
 {
     AudioSource bg, tap;
@@ -38,6 +39,7 @@ public class MenuTests : Scene
         return p;
     }
     static bool Shown(PurchaseCoins p) => p.UnlockAllLevelsPurchase.activeSelf || p.RemoveAdds.activeSelf || p.Doboth.activeSelf || p.RewardedVideoButton.activeSelf;
+
     [Fact]
     public void LogoEndShowsAdsAndHidesLogoAndLaterLoadsHideIt()
     {
@@ -58,6 +60,7 @@ public class MenuTests : Scene
         Assert.False(l.activeSelf);
         Assert.Equal(4, N("ConsoliAds"));
     }
+
     [Fact]
     public void MenuStartFadesMusicInFlipsSplashAndSoundOffStopsIt()
     {
@@ -81,6 +84,7 @@ public class MenuTests : Scene
         Assert.Same(m.SoundText[0], m.SoundBtn.GetComponent<RawImage>().texture);
         Assert.False(bg.isPlaying);
     }
+
     [Fact]
     public void PlayShowsLoadingAndAdThenLevelsAfterTenSeconds()
     {
@@ -99,6 +103,7 @@ public class MenuTests : Scene
         Assert.True(m.LS.activeSelf);
         Assert.False(m.Buttons.activeSelf || m.Loading.activeSelf);
     }
+
     [Fact]
     public void SoundButtonTogglesSoundIconAndMusic()
     {
@@ -116,6 +121,7 @@ public class MenuTests : Scene
         Assert.Same(m.SoundText[1], i.texture);
         Assert.True(bg.isPlaying);
     }
+
     [Fact]
     public void RateAndMoreGamesOpenStoreAndNotNowClosesFeedback()
     {
@@ -132,6 +138,7 @@ public class MenuTests : Scene
         Assert.True(m.feedbackPopup.transform.localScale == Vector3.zero);
         Assert.Equal(0, PlayerPrefs.GetInt("FeedbackCount", 3));
     }
+
     [Fact]
     public void LevelButtonsOpenToUnlockedLevelBackShowsMenuAndChosenLevelLoadsGarage()
     {
@@ -151,6 +158,7 @@ public class MenuTests : Scene
         Engine.Run(0.2f);
         Assert.Equal(1, Application.loadedLevel);
     }
+
     [Fact]
     public void WatchedVideoUnlocksOneMoreLevelUpToTheLastButton()
     {
@@ -174,6 +182,7 @@ public class MenuTests : Scene
         p.WatchVideo("showad");
         Assert.Equal(3, PlayerPrefs.GetInt("UnlockedLevel"));
     }
+
     [Fact]
     public void UnpaidPurchasesChangeNothingPaidOnesUnlockAndRemoveAds()
     {
@@ -202,6 +211,7 @@ public class MenuTests : Scene
         foreach (var k in new[] { "ShowAds", "AllLevelsUnlocked", "DidBoth" }) Assert.Equal(1, PlayerPrefs.GetInt(k));
         Assert.False(Shown(p));
     }
+
     [Fact]
     public void TwoQuickEscapesShowExitPopupAndFirstQuitAppIsKept()
     {
@@ -226,6 +236,7 @@ public class MenuTests : Scene
         Assert.True(q);
         Assert.False(q2);
     }
+
     [Fact]
     public void AdCallsRequestAdsOnlyWithAdsOnAndLogProgression()
     {
@@ -247,6 +258,7 @@ public class MenuTests : Scene
         Assert.Equal(10, N("ConsoliAds"));
         Assert.Equal(2, N("Failed Level 4"));
     }
+
     [Fact]
     public void LanguagePopupListsKnownLanguagesAndSetsPickedOne()
     {
@@ -264,6 +276,7 @@ public class MenuTests : Scene
         Assert.Equal(new[] { "Old" }, q.items);
         Localization.language = null;
     }
+
     [Fact]
     public void ButtonClickSetsTargetActiveByState()
     {
