@@ -6,13 +6,6 @@ public class DriveTests : Scene
 {
     static readonly Vector3 Shown = new Vector3(0, 100, 0);
 
-    static DriveScene Drive()
-    {
-        DriveScene d = DriveScene.Load();
-        Engine.Frame();
-        return d;
-    }
-
     static void Hit(DriveScene d, GameObject go, float speed)
     {
         d.GM.Bus.SendMessage("OnCollisionEnter", new Collision { gameObject = go, relativeVelocity = new Vector3(0, 0, speed) });

@@ -7,8 +7,7 @@ public class DriveUiTests : Scene
 	[Fact]
 	public void ControlsSteerShiftBrakeSwapCamerasAndResetTheBus()
 	{
-		var d = DriveScene.Load();
-		Engine.Frame();
+		var d = Drive();
 		var c = d.Controller;
 		var b = d.GM.Bus;
 		var h = c.UI_GearHandle.transform;
@@ -52,8 +51,7 @@ public class DriveUiTests : Scene
 	[Fact]
 	public void MenuPausesResumesLiftsLightsHornsAndLoadsLevels()
 	{
-		var d = DriveScene.Load();
-		Engine.Frame();
+		var d = Drive();
 		var u = d.UI;
 		var con = d.GM.controller;
 		u.GameplayUI.SetActive(true);
@@ -96,8 +94,7 @@ public class DriveUiTests : Scene
 	[Fact]
 	public void CamTargetSwapsAndWarningShowsForTwoSeconds()
 	{
-		var g = DriveScene.Load().GM;
-		Engine.Frame();
+		var g = Drive().GM;
 		g.ChangeCamTarget();
 		Assert.Same(g.CamPos, g.currentCamTarget);
 		g.ChangeCamTarget();
@@ -112,8 +109,7 @@ public class DriveUiTests : Scene
 	[Fact]
 	public void UnloadingFreesTheAnimalAndEndsTheLevelThreeSecondsLater()
 	{
-		var g = DriveScene.Load().GM;
-		Engine.Frame();
+		var g = Drive().GM;
 		var t = g.GetComponent<TimerScript>();
 		t.enabled = true;
 		g.StopsCount = 0;

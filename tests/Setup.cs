@@ -18,5 +18,12 @@ public abstract class Scene : IDisposable
 
     public void Dispose() { Engine.Reset(); }
 
+    protected static DriveScene Drive()
+    {
+        DriveScene drive = DriveScene.Load();
+        Engine.Frame();
+        return drive;
+    }
+
     protected static T Make<T>(string name = "Object") where T : Component, new() { return new GameObject(name).AddComponent<T>(); }
 }
