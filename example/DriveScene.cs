@@ -96,10 +96,10 @@ public class DriveScene
             GM.pauseBriefings[i] = "Briefing " + (i + 1);
             GameObject level = GM.Levels[i] = Make("Level" + (i + 1), null, false);
             Make("START", level).transform.position = new Vector3(0, 1, 0);
-            EndPoint = Make<BoxCollider>("EndPoint", level);
-            EndPoint.tag = "EndPoint";
-            EndPoint.isTrigger = true;
-            EndPoint.transform.position = new Vector3(0, 1, 100);
+            BoxCollider end = Make<BoxCollider>("EndPoint", level);
+            end.tag = "EndPoint";
+            end.isTrigger = true;
+            end.transform.position = new Vector3(0, 1, 100);
             Make("120", level).tag = "time";
             Make("AnimalEnd", level, false);
             StopCollision stop = Make<StopCollision>("Stop", level);
@@ -113,7 +113,7 @@ public class DriveScene
             Clips(dog, "Track", "Idled");
             Tween<TweenRotation>(Make("Box002", Make("barrier", stop.gameObject))).to = new Vector3(0, 0, 90);
             Make("Campos", stop.gameObject);
-            if (i + 1 == PlayerPrefs.GetInt("CurrentLevel", 1)) Stop = stop;
+            if (i + 1 == PlayerPrefs.GetInt("CurrentLevel", 1)) { Stop = stop; EndPoint = end; }
         }
         for (int i = 0; i < 3; i++) GM.truckColor[i] = Make("Color" + (i + 1), null, false);
         GM.CameraMain = Make("Main Camera");

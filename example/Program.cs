@@ -35,7 +35,7 @@ public static class Program
 
         drive.GM.Bus.transform.position = drive.EndPoint.transform.position;
         Engine.Frame();
-        drive.GM.Bus.SendMessage("OnTriggerStay", drive.EndPoint);
+        if (drive.EndPoint.gameObject.activeSelf) drive.GM.Bus.SendMessage("OnTriggerStay", drive.EndPoint);
         Engine.Run(1.5f);
         Show(drive, "in EndPoint");
     }

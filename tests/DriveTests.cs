@@ -126,11 +126,12 @@ public class DriveTests : Scene
         Assert.True(gm.EndPoint.activeSelf);
     }
 
-    static DriveScene End(int level, bool stopDone)
+    static DriveScene End(int level)
     {
         PlayerPrefs.SetInt("CurrentLevel", level);
         DriveScene d = Drive();
-        if (stopDone) d.GM.StopDone();
+        d.GM.StopDone();
+        Assert.True(d.EndPoint.gameObject.activeSelf);
         d.Controller.isBraking = false;
         d.GM.Bus.SendMessage("OnTriggerStay", d.EndPoint);
         Engine.Run(1.1f);
@@ -141,16 +142,19 @@ public class DriveTests : Scene
     [Fact]
     public void EndPointAfterLastStopSucceeds()
     {
-        DriveScene d = End(3, false);
+        PlayerPrefs.SetInt("CurrentLevel", 3);
+        DriveScene d = Drive();
+        d.GM.CheckLevelEnd();
+        Assert.False(d.EndPoint.gameObject.activeSelf);
         Assert.Equal(GameManager.GameState.InGame, d.GM.gameState);
         Assert.Equal(0, PlayerPrefs.GetInt("Coins"));
-        d = End(3, true);
+        d = End(3);
         Assert.Equal(4, PlayerPrefs.GetInt("UnlockedLevel"));
         Assert.Equal(2000, PlayerPrefs.GetInt("Coins"));
         Assert.True(d.Controller.isBraking);
         Assert.Equal(Shown, d.UI.LevelSuccessPanel.transform.localPosition);
         Assert.Contains("Success Call", Log.ToString());
-        End(2, true);
+        End(2);
         Assert.Equal(4, PlayerPrefs.GetInt("UnlockedLevel"));
         Assert.Equal(4000, PlayerPrefs.GetInt("Coins"));
     }
@@ -204,13 +208,13 @@ public class DriveTests : Scene
 
 
     [Fact]
-    public void CountdownShowsTenMinutesAndSixtyAsZero()
+    public void CountdownCarriesARoundedSixtyIntoTheMinute()
     {
         TimerScript t = Drive().GM.GetComponent<TimerScript>();
         t.countDownSeconds = 660;
         t.enabled = true;
         Engine.Frame();
-        Assert.Equal("10:00", t.countDownText.text);
+        Assert.Equal("11:00", t.countDownText.text);
         Engine.Run(0.6f);
         Assert.Equal("10:59", t.countDownText.text);
     }

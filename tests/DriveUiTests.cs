@@ -41,10 +41,11 @@ public class DriveUiTests : Scene
 		c.ReverseCam();
 		Assert.Same(b.transform.GetChild(7).gameObject, d.GM.currentCamTarget);
 		var r = b.GetComponent<Rigidbody>();
-		b.transform.eulerAngles = new Vector3(0, 0, 170);
+		b.transform.eulerAngles = new Vector3(0, 200, 170);
 		r.velocity = r.angularVelocity = Vector3.up;
 		c.ResetVehicle();
 		Assert.Equal(2.6f, b.transform.position.y, 4);
+		Assert.Equal(200, b.transform.eulerAngles.y, 3);
 		Assert.True(b.transform.up == Vector3.up && r.velocity + r.angularVelocity == Vector3.zero);
 	}
 
@@ -177,7 +178,7 @@ public class DriveUiTests : Scene
 	}
 
 	[Fact]
-	public void MilkIsFilledDroppedAndTankedUntilTheLevelIsComplete()
+	public void MilkIsFilledDroppedAndTheTankerUnloadsThreeTimesToCompleteTheDrive()
 	{
 		var p = DriveScene.Load().BusCollider;
 		var bottles = Make<Text>("MilkBottleNum");
@@ -195,11 +196,12 @@ public class DriveUiTests : Scene
 		shop.TankFill_Slider = m.TankFill_Slider = tank.gameObject;
 		m.MilkDrop_Slider = Make<Slider>().gameObject;
 		var farm = Object.Instantiate(cu);
+		var farm2 = Object.Instantiate(cu);
 		var van = Make<BoxCollider>();
 		van.tag = "Vehicle";
 		var vr = van.gameObject.AddComponent<Rigidbody>();
 		vr.velocity = Vector3.right * 3;
-		void Stay(GameObject o, Collider c, int n) { for (; n > 0; n--) { o.SendMessage("OnTriggerStay", c); Engine.Frame(); } }
+		void Stay(GameObject o, Collider c, int n) { for (; n > 0; n--) { if (o.GetComponent<Collider>().enabled) o.SendMessage("OnTriggerStay", c); Engine.Frame(); } }
 		Engine.Frame();
 		Stay(s, van, 55);
 		Assert.Equal((true, "1", "0/1"), (shop.isFilled, bottles.text, drops.text));
@@ -208,13 +210,16 @@ public class DriveUiTests : Scene
 		vr.velocity = Vector3.up;
 		Stay(cu, van, 155);
 		Assert.Equal(("0", "1/1", 2, 2000), (bottles.text, drops.text, PlayerPrefs.GetInt("UnlockedLevel"), PlayerPrefs.GetInt("Coins")));
+		Stay(s, p, 250);
+		Assert.Equal(0.7f, tank.fillAmount);
 		Stay(farm, p, 250);
 		Assert.Equal(0.5f, tank.fillAmount, 1);
 		Stay(farm, p, 255);
 		Assert.Equal(1, tank.fillAmount);
-		tank.fillAmount = 0;
-		Application.loadedLevel = 2;
 		Stay(s, p, 1);
-		Assert.Equal(4000, PlayerPrefs.GetInt("Coins"));
+		Assert.Equal((0.3f, 2000), (tank.fillAmount, PlayerPrefs.GetInt("Coins")));
+		Stay(farm2, p, 505);
+		Stay(s, p, 1);
+		Assert.Equal((0f, 4000), (tank.fillAmount, PlayerPrefs.GetInt("Coins")));
 	}
 }

@@ -64,7 +64,6 @@ public class MenuTests : Scene
     [Fact]
     public void MenuStartFadesMusicInFlipsSplashAndSoundOffStopsIt()
     {
-        PlayerPrefs.SetInt("Sound", 1);
         var m = Menu(); bg.Play();
         Engine.Frame();
         Assert.True(m.manAnim.GetBool("splash"));
@@ -107,7 +106,6 @@ public class MenuTests : Scene
     [Fact]
     public void SoundButtonTogglesSoundIconAndMusic()
     {
-        PlayerPrefs.SetInt("Sound", 1);
         var m = Menu(); var i = m.SoundBtn.GetComponent<RawImage>();
         Engine.Frame();
         Assert.True(bg.isPlaying);
@@ -123,20 +121,27 @@ public class MenuTests : Scene
     }
 
     [Fact]
-    public void RateAndMoreGamesOpenStoreAndNotNowClosesFeedback()
+    public void EveryThirdStartAsksForFeedbackUntilRatedAndRateAndMoreGamesOpenTheStore()
     {
-        var m = Menu(); m.feedbackPopup.GetComponent<TweenScale>().from = Vector3.zero;
-        m.Buttons.SetActive(false); PlayerPrefs.SetInt("FeedbackCount", 3);
-        Engine.Frame();
+        MainMenu m = null;
+        bool Asked()
+        {
+            Engine.LoadScene(0, () => { m = Menu(); var t = m.feedbackPopup.GetComponent<TweenScale>(); t.to = new Vector3(2, 2, 2); t.enabled = false; });
+            Engine.Run(1.1f);
+            return !m.Buttons.activeSelf && m.feedbackPopup.transform.localScale.x == 2;
+        }
+        bool Closed() { Engine.Run(1.1f); return m.Buttons.activeSelf && m.feedbackPopup.transform.localScale.x == 1; }
+        Assert.False(Asked() || Asked());
+        Assert.True(Asked());
+        m.NotNowPressed();
+        Assert.True(Closed());
+        Assert.Equal(0, PlayerPrefs.GetInt("FeedbackCount", 3));
+        Assert.False(Asked() || Asked());
+        Assert.True(Asked());
         m.RateBtnPressed(); m.MoreGameBtnPressed();
         foreach (var x in new[] { "details?id=com.example.offroaddrive.transporttruck", "Level0 : RateUsClicked", "developer?id=Example+Studio", "Level0 : MoreAppsClicked" }) Assert.Equal(1, N(x));
-        Assert.False(m.Buttons.activeSelf);
-        Engine.Run(1);
-        m.NotNowPressed();
-        Engine.Run(1.1f);
-        Assert.True(m.Buttons.activeSelf);
-        Assert.True(m.feedbackPopup.transform.localScale == Vector3.zero);
-        Assert.Equal(0, PlayerPrefs.GetInt("FeedbackCount", 3));
+        Assert.True(Closed());
+        Assert.False(Asked() || Asked() || Asked());
     }
 
     [Fact]

@@ -33,6 +33,15 @@ public class MainMenu : MonoBehaviour
 
 		if (PlayerPrefs.GetInt("Sound", 1) == 1)
 		{
+			PlayerPrefs.SetInt("Sound", 1);
+		}
+
+		PlayerPrefs.SetInt("FeedbackCount", PlayerPrefs.GetInt("FeedbackCount") + 1);
+		if (PlayerPrefs.GetInt("FeedbackCount") == 3)
+		{
+			feedbackShow = true;
+			Buttons.SetActive(false);
+			feedbackPopup.GetComponent<TweenScale>().PlayForward();
 		}
 
         if (GameObject.Find("BGsound"))

@@ -109,7 +109,7 @@ public class MilkManager : MonoBehaviour {
         {
                 
                 gameObject.GetComponent<Collider>().enabled = false;
-            if(Application.loadedLevel ==2 || Application.loadedLevel == 4)
+            if(Application.loadedLevel ==1 || Application.loadedLevel == 3)
             {
                 GameObject.Find("GameManager").GetComponent<GameManager>().LevelSuccess();
             }

@@ -24,6 +24,13 @@ public class TimerScript : MonoBehaviour {
 			 
 			float second = Mathf.RoundToInt(countDownSeconds % 60);
 			
+			// A remainder such as 59.6 rounds to 60: it carries into the minute and is shown as "00".
+			if(second == 60)
+			{
+				second = 0;
+				minute++;
+			}
+			
 			string mins =string.Empty;
 			string secs =string.Empty;
 			
@@ -45,11 +52,6 @@ public class TimerScript : MonoBehaviour {
 				secs = second.ToString();			
 			}
 			
-			// A remainder such as 59.6 rounds to 60 and is shown as "00".
-			if(second == 60)
-			{
-				secs = "00";			
-			}
 			countDownText.text =  mins  + ":" + secs  ;
 			
 			

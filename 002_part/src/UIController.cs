@@ -108,7 +108,7 @@ public class UIController : MonoBehaviour {
 	public void ResetVehicle(){
 		Rigidbody body = bus.GetComponent<Rigidbody>();
 		
-		Vector3 euler = transform.localEulerAngles;
+		Vector3 euler = bus.transform.localEulerAngles;
 		body.MoveRotation(Quaternion.Euler(0, euler.y, 0));
 		
 		body.MovePosition(body.position + (Vector3.up * 1.6f));
