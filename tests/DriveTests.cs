@@ -204,6 +204,10 @@ public class DriveTests : Scene
         At(35);
         At(35);
         Assert.Equal(2, Log.ToString().Split("LEVEL FAILED=").Length);
+        bus = Drive().GM.Bus;
+        bus.transform.position = new Vector3(600, 4, 0);
+        Engine.Frame();
+        Assert.Equal(3, Log.ToString().Split("LEVEL FAILED=").Length);
     }
 
 

@@ -158,7 +158,8 @@ public class DriveUiTests : Scene
 	public void IndicatorBlinksRotatorTurnsManWalksAndOnlyThePlayerFellsHim()
 	{
 		var bus = DriveScene.Load().GM.Bus;
-		var ind = Make<IndicatorScript>().gameObject;
+		var ind = Make<Renderer>();
+		ind.gameObject.AddComponent<IndicatorScript>();
 		var rot = Make<RotateScript>().transform;
 		var man = Make<Animator>().gameObject;
 		var mb = man.AddComponent<Rigidbody>();
@@ -168,10 +169,10 @@ public class DriveUiTests : Scene
 		Assert.Equal(0.2f * 0.02f * Mathf.Rad2Deg, rot.eulerAngles.y, 3);
 		Assert.Equal(RigidbodyConstraints.FreezeRotation, mb.constraints);
 		Engine.Run(0.5f);
-		Assert.False(ind.activeSelf);
+		Assert.False(ind.enabled);
 		Engine.Run(0.5f);
-		Assert.True(ind.activeSelf);
-		man.SendMessage("OnCollisionEnter", new Collision { gameObject = ind });
+		Assert.True(ind.enabled);
+		man.SendMessage("OnCollisionEnter", new Collision { gameObject = ind.gameObject });
 		Assert.True(man);
 		man.SendMessage("OnCollisionEnter", new Collision { gameObject = bus });
 		Assert.False(man);
@@ -217,9 +218,11 @@ public class DriveUiTests : Scene
 		Stay(farm, p, 255);
 		Assert.Equal(1, tank.fillAmount);
 		Stay(s, p, 1);
+		Assert.True(tank.fillAmount > 0.69f);
+		Stay(s, p, 260);
 		Assert.Equal((0.3f, 2000), (tank.fillAmount, PlayerPrefs.GetInt("Coins")));
 		Stay(farm2, p, 505);
-		Stay(s, p, 1);
+		Stay(s, p, 260);
 		Assert.Equal((0f, 4000), (tank.fillAmount, PlayerPrefs.GetInt("Coins")));
 	}
 }

@@ -236,10 +236,10 @@ public class MenuTests : Scene
         Assert.Equal(1, N("Quit"));
         var q2 = Make<QuitApp>();
         Engine.Frame();
+        Assert.False(q2);
         q.ChangeToGamePlay();
         Assert.Equal(1, N("LoadLevel GamePlay"));
         Assert.True(q);
-        Assert.False(q2);
     }
 
     [Fact]

@@ -17,6 +17,10 @@ public class QuitApp : MonoBehaviour
             instance = this;
             DontDestroyOnLoad(this);
         }
+        else
+        {
+            Destroy(gameObject);
+        }
 
     }
     void Update()

@@ -9,7 +9,7 @@ public class IndicatorScript : MonoBehaviour {
 	IEnumerator Blink()
 	{
 		yield return new WaitForSeconds (0.5f);
-		gameObject.SetActive (!gameObject.activeSelf);
+		GetComponent<Renderer> ().enabled = !GetComponent<Renderer> ().enabled;
 		StartCoroutine ("Blink");
 	}
 	void Update () {

@@ -28,7 +28,7 @@ public class LevelStartAnimation : MonoBehaviour
 
     void Update()
     {
-        if (isMoving && PlayerAgent.remainingDistance <= PlayerAgent.stoppingDistance)
+        if (isMoving && !PlayerAgent.pathPending && PlayerAgent.remainingDistance <= PlayerAgent.stoppingDistance)
         {
 
             PlayerReachedFarmer();

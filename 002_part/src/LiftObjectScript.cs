@@ -20,6 +20,10 @@ public class LiftObjectScript : MonoBehaviour
 
             hitDistance = hit.distance;
         }
+        else
+        {
+            hit.distance = Mathf.Infinity;
+        }
         Debug.DrawLine(transform.position, hit.point);
         if (hit.distance > 3 && hit.distance < 6)
         {

@@ -59,6 +59,7 @@ public class MilkManager : MonoBehaviour {
     {
         yield return new WaitForSeconds(3);
         emptyCount++;
+        rate = 0;
         Debug.Log(emptyCount);
 
     }

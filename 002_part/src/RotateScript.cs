@@ -11,6 +11,6 @@ public class RotateScript : MonoBehaviour {
 	void Update ()
     {
 
-        transform.RotateAround(Vector3.up, 0.2f * Time.fixedDeltaTime);
+        transform.RotateAround(Vector3.up, 0.2f * Time.deltaTime);
     }
 }

@@ -111,8 +111,7 @@ public class UIController : MonoBehaviour {
 		Vector3 euler = bus.transform.localEulerAngles;
 		body.MoveRotation(Quaternion.Euler(0, euler.y, 0));
 		
-		body.MovePosition(body.position + (Vector3.up * 1.6f));
-		body.MovePosition(body.position + (Vector3.right * 1.6f));
+		body.MovePosition(body.position + (Vector3.up * 1.6f) + (Vector3.right * 1.6f));
 		
 		
 		// Clears the motion the body carried in so it does not slide or spin after the reset.

@@ -7,6 +7,7 @@ namespace UnityEngine.AI
         public Vector3 velocity { get; private set; }
         Vector3? destination;
 
+        public bool pathPending { get { return false; } } // the straight way is planned at once
         public float remainingDistance { get { return destination.HasValue ? Vector3.Distance(transform.position, destination.Value) : 0; } }
 
         public bool SetDestination(Vector3 target)
