@@ -53,7 +53,7 @@ namespace UnityEngine
             foreach (var invoke in invokes.ToList())
                 if (invoke.time <= now + 1e-6 && invokes.Remove(invoke) && !invoke.owner.destroyed) invoke.owner.Call(invoke.method);
             foreach (Coroutine c in coroutines.ToList())
-                if (c.owner.destroyed || !c.owner.gameObject.activeInHierarchy || frameCount >= c.frame && now >= c.until - 1e-6) c.Step();
+                if (c.ended || frameCount >= c.frame && now >= c.until - 1e-6) c.Step();
             foreach (GameObject go in scene.ToList())
                 if (go.activeInHierarchy) foreach (Component c in go.components.ToList()) c.Tick();
             foreach (var d in destroys.ToList())
