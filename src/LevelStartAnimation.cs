@@ -126,7 +126,7 @@ public class LevelStartAnimation : MonoBehaviour
         PlayerAgent.SetDestination(PlayerDest.transform.position);
         isMoving = true;
     }
-    IEnumerator writeText(Text obj, string text, float speed)
+    IEnumerator writeText(Text obj, string text, float delay)
     {
         string gradualText = string.Empty;
         obj.text = "_";
@@ -135,7 +135,7 @@ public class LevelStartAnimation : MonoBehaviour
         {
             gradualText += text[i];
             obj.text = gradualText + string.Empty;
-            yield return new WaitForSeconds(speed);
+            yield return new WaitForSeconds(delay);
         }
 
         obj.text = text;

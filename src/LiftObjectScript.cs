@@ -57,9 +57,9 @@ public class LiftObjectScript : MonoBehaviour
     {
 
     }
-    void OnCollisionStay(Collision collobb)
+    void OnCollisionStay(Collision collObj)
     {
-        if (collobb.gameObject.tag == "Player" && GM.gameState == GameManager.GameState.InGame && !isDone)
+        if (collObj.gameObject.tag == "Player" && GM.gameState == GameManager.GameState.InGame && !isDone)
         {
             {
                 if (hitDistance > 2.5f)

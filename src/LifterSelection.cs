@@ -175,10 +175,10 @@ public class LifterSelection : MonoBehaviour, IinAppPurchaseEvents
 		PlayerPrefs.SetInt("CharacterNum", currentLifterNum);
 		Characters[currentLifterNum-1].GetComponent<Animator>().SetBool("isSelected", true);
 		selectButton.SetActive(false);
-		StartCoroutine(ChangeLevel());
+		StartCoroutine(ResetSelectedAnimation());
 	}
 
-	IEnumerator ChangeLevel()
+	IEnumerator ResetSelectedAnimation()
 	{
 		yield return new WaitForSeconds(2);
 		Characters[currentLifterNum - 1].GetComponent<Animator>().SetBool("isSelected", false);

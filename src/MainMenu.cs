@@ -14,7 +14,7 @@ public class MainMenu : MonoBehaviour
 	public Texture[] SoundText;
 	AudioSource btnTap;
 	public GameObject Indicators;
-	int lstManNum;
+	int lastManNum;
 	GameObject MAN;
 	public GameObject ManStartPos;
 	public GameObject feedbackPopup;
@@ -87,14 +87,14 @@ public class MainMenu : MonoBehaviour
 
     void MakeMan1()
 	{
-		int Randm = Random.Range(1, 4);
-		if (lstManNum == Randm)
+		int manNo = Random.Range(1, 4);
+		if (lastManNum == manNo)
 		{
-			Randm = Random.Range(1, 4);
+			manNo = Random.Range(1, 4);
 		}
-		lstManNum = Randm;
+		lastManNum = manNo;
 
-		GameObject man = Instantiate(Resources.Load("Man" + Randm)) as GameObject;
+		GameObject man = Instantiate(Resources.Load("Man" + manNo)) as GameObject;
 		Destroy(man.GetComponent<ManCollision>());
 
 		MAN = man;

@@ -101,7 +101,7 @@ public class PurchaseCoins : MonoBehaviour, IinAppPurchaseEvents
         string PLACEMENT_ID = "rewardedVideo";
         Debug.Log("rewardedvideo");
         ShowOptions options = new ShowOptions();
-        options.resultCallback = AdCallbackhanler;
+        options.resultCallback = AdCallbackHandler;
         if (Advertisement.IsReady(PLACEMENT_ID))
         {
             Advertisement.Show(PLACEMENT_ID, options);
@@ -121,7 +121,7 @@ public class PurchaseCoins : MonoBehaviour, IinAppPurchaseEvents
         yield return new WaitForSeconds(1f);
         VideoNotAvalible.SetActive(false);
     }
-    void AdCallbackhanler(ShowResult result)
+    void AdCallbackHandler(ShowResult result)
     {
         switch (result)
         {

@@ -23,7 +23,7 @@ public class StopCollision : MonoBehaviour {
 	int LastCamPos;
 	public GameObject parkingImage;
 	float curr_time=0;
-	Quaternion originalBusPos;
+	Quaternion originalBusRotation;
 	bool canMoveDog;
 	AudioSource StopTruckSound;
 	AudioSource GoSound;
@@ -210,7 +210,7 @@ public class StopCollision : MonoBehaviour {
 					// the sequence nor reset the bar.
 					isDone=true;				
 					print ("STOPPED "+GM.Bus.transform.position);
-					originalBusPos =GM.Bus.transform.rotation;
+					originalBusRotation =GM.Bus.transform.rotation;
 					StartCoroutine("BrakeBus");
 					UI_Controller.CamPos =0;
 					GM.ChangeCamTarget();
