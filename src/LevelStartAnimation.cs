@@ -81,7 +81,7 @@ public class LevelStartAnimation : MonoBehaviour
         yield return new WaitForSeconds(1f);
         Farmer.GetComponent<Animator>().SetBool("TalkStand", true);
         FarmerReachedSound.Play();
-        StartCoroutine(writeText(AGM.Subtitles, AGM.Dialog2[AGM.CurrentLevelNum - 1].ToString(), 0.035F));
+        StartCoroutine(writeText(AGM.Subtitles, AGM.Dialog2[AGM.CurrentLevelNum - 1], 0.035F));
         StartCoroutine("AnimalMoveStart");
     }
     IEnumerator AnimalMoveStart()
@@ -96,7 +96,7 @@ public class LevelStartAnimation : MonoBehaviour
         yield return new WaitForSeconds(1f);
         PlayerReachedSound.Play();
         PlayerAgent.enabled = true;
-        StartCoroutine(writeText(AGM.Subtitles, AGM.Dialog1[AGM.CurrentLevelNum - 1].ToString(), 0.035F));
+        StartCoroutine(writeText(AGM.Subtitles, AGM.Dialog1[AGM.CurrentLevelNum - 1], 0.035F));
 
         yield return new WaitForSeconds(PlayerReachedSound.clip.length);
 
@@ -134,7 +134,7 @@ public class LevelStartAnimation : MonoBehaviour
         for (int i = 0; i < text.Length; i++)
         {
             gradualText += text[i];
-            obj.text = gradualText + string.Empty;
+            obj.text = gradualText;
             yield return new WaitForSeconds(delay);
         }
 

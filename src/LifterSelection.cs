@@ -54,7 +54,7 @@ public class LifterSelection : MonoBehaviour, IinAppPurchaseEvents
         yield return new WaitForSeconds(0.5f);
         foreach (GameObject gam in indicators)
         {
-            gam.gameObject.SetActive(!gam.gameObject.activeSelf);
+            gam.SetActive(!gam.activeSelf);
         }
         StartCoroutine("Blink");
 	}

@@ -14,7 +14,7 @@ public class LogoAnim : MonoBehaviour
 				ConsoliAds.Instance.ShowBanner(9);
 				ConsoliAds.Instance.ShowInterstitial(0);
 			}
-	    	this.gameObject.transform.parent.gameObject.SetActive(false);
+	    	transform.parent.gameObject.SetActive(false);
 		    return;
 	    }
 	}
@@ -30,6 +30,6 @@ public class LogoAnim : MonoBehaviour
 			ConsoliAds.Instance.ShowInterstitial(0);
 		}
 		OnAnimDone = true;
-		this.gameObject.transform.parent.gameObject.SetActive(false);
+		transform.parent.gameObject.SetActive(false);
 	}
 }

@@ -40,7 +40,7 @@ public class MilkCustomer : MonoBehaviour
         TankFill_Slider.SetActive(true);
         gameObject.GetComponent<ParticleEmitter>().enabled = true;
         rate += Time.deltaTime;
-        TankFill_Slider.GetComponent<Image>().fillAmount = (Mathf.Lerp(0, 1, rate / 10));
+        TankFill_Slider.GetComponent<Image>().fillAmount = Mathf.Lerp(0, 1, rate / 10);
         if (TankFill_Slider.GetComponent<Image>().fillAmount == 1 && gameObject.GetComponent<Collider>().enabled)
         {
             gameObject.GetComponent<ParticleEmitter>().emit = false;
@@ -57,7 +57,7 @@ public class MilkCustomer : MonoBehaviour
             MilkDrop_Slider.SetActive(true);
             rate += Time.deltaTime;
             MilkDrop_Slider.GetComponent<Slider>().maxValue = 4;
-            MilkDrop_Slider.GetComponent<Slider>().value = (Mathf.Lerp(0, 4, rate / 3));
+            MilkDrop_Slider.GetComponent<Slider>().value = Mathf.Lerp(0, 4, rate / 3);
             if (MilkDrop_Slider.GetComponent<Slider>().value == 4 && gameObject.GetComponent<Renderer>().enabled)
             {
                 MilkShop.GetComponent<MilkManager>().DropPointsLeft++;

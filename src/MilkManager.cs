@@ -68,7 +68,7 @@ public class MilkManager : MonoBehaviour {
         rate += Time.deltaTime;
         if (Application.loadedLevel == 1)
         {
-            TankFill_Slider.GetComponent<Image>().fillAmount = (Mathf.Lerp(1, 0, rate / 10));
+            TankFill_Slider.GetComponent<Image>().fillAmount = Mathf.Lerp(1, 0, rate / 10);
         }
         if (Application.loadedLevel == 3)
         {
@@ -76,7 +76,7 @@ public class MilkManager : MonoBehaviour {
             if (emptyCount == 0)
             {
 
-                TankFill_Slider.GetComponent<Image>().fillAmount = (Mathf.Lerp(1.0f, 0.7f, rate / 5));
+                TankFill_Slider.GetComponent<Image>().fillAmount = Mathf.Lerp(1.0f, 0.7f, rate / 5);
                 if (TankFill_Slider.GetComponent<Image>().fillAmount == 0.7f && gameObject.GetComponent<Renderer>().GetComponent<Collider>())
                 {
 
@@ -86,7 +86,7 @@ public class MilkManager : MonoBehaviour {
             }
             if (emptyCount == 1)
             {
-                TankFill_Slider.GetComponent<Image>().fillAmount = (Mathf.Lerp(0.7f, 0.3f, rate / 5));
+                TankFill_Slider.GetComponent<Image>().fillAmount = Mathf.Lerp(0.7f, 0.3f, rate / 5);
                 if (TankFill_Slider.GetComponent<Image>().fillAmount == 0.3f && gameObject.GetComponent<Renderer>().GetComponent<Collider>())
                 {
 
@@ -96,7 +96,7 @@ public class MilkManager : MonoBehaviour {
             }
             if (emptyCount == 2)
             {
-                TankFill_Slider.GetComponent<Image>().fillAmount = (Mathf.Lerp(0.3f, 0, rate / 5));
+                TankFill_Slider.GetComponent<Image>().fillAmount = Mathf.Lerp(0.3f, 0, rate / 5);
                 if (TankFill_Slider.GetComponent<Image>().fillAmount == 0 && gameObject.GetComponent<Renderer>().GetComponent<Collider>())
                 {
 
@@ -122,8 +122,8 @@ public class MilkManager : MonoBehaviour {
     {
         MilkFill_Slider.SetActive(true);
         rate += Time.deltaTime;
-        MilkFill_Slider.GetComponent<Slider>().maxValue = (MilkBottles_Required);
-        MilkFill_Slider.GetComponent<Slider>().value = (Mathf.Lerp(0, MilkBottles_Required, rate / (MilkBottles_Required)));
+        MilkFill_Slider.GetComponent<Slider>().maxValue = MilkBottles_Required;
+        MilkFill_Slider.GetComponent<Slider>().value = Mathf.Lerp(0, MilkBottles_Required, rate / MilkBottles_Required);
         MilkBottles_Current = (int)MilkFill_Slider.GetComponent<Slider>().value;
         if (MilkBottles_Current == MilkBottles_Required)
         {

@@ -45,7 +45,7 @@ public class TimerScript : MonoBehaviour {
 			
 			if(second < 10)
 			{
-				secs = "0" + Mathf.RoundToInt(second).ToString();
+				secs = "0" + second.ToString();
 			}
 			else
 			{

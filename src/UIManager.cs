@@ -32,12 +32,12 @@ public class UIManager : MonoBehaviour {
 	void Start () {
 		btnTap = GameObject.Find ("BtnTap").GetComponent<AudioSource> ();
 		GM = GameObject.Find ("GameManager").GetComponent<GameManager>();
-		Lifter = GameObject.Find ("GameManager").GetComponent<GameManager>().Bus;
+		Lifter = GM.Bus;
 		// From level 10 on, the first child of the success panel is hidden and the second is moved
 		// into its place.
 		if(GM.CurrentLevelNum >= 10){
 			LevelSuccessPanel.transform.GetChild(0).gameObject.SetActive(false);
-			LevelSuccessPanel.transform.GetChild(1).transform.localPosition = new Vector3(0, -38 , 0);
+			LevelSuccessPanel.transform.GetChild(1).localPosition = new Vector3(0, -38 , 0);
 		}
 
 
@@ -56,8 +56,8 @@ public class UIManager : MonoBehaviour {
 	// the animation.
 	if(anim.isPlaying==false && isLifterUp == false)
 		{
-			anim.GetComponent<Animation>()["Liftup"].speed =0.1f;
-			anim.GetComponent<Animation>().Play("Liftup");
+			anim["Liftup"].speed =0.1f;
+			anim.Play("Liftup");
 			isLifterUp =true;
 			liftupbtn.GetComponent<RawImage>().texture = liftText[0];
 
@@ -66,9 +66,9 @@ public class UIManager : MonoBehaviour {
 		{
 		isLifterUp =false;
 		// Lowering plays "Liftup" backwards from its last frame.
-		anim.GetComponent<Animation>()["Liftup"].speed =-0.1f;
-		anim.GetComponent<Animation>()["Liftup"].time = anim.GetComponent<Animation>()["Liftup"].length;
-		anim.GetComponent<Animation>().Play("Liftup");	
+		anim["Liftup"].speed =-0.1f;
+		anim["Liftup"].time = anim["Liftup"].length;
+		anim.Play("Liftup");	
 		liftupbtn.GetComponent<RawImage>().texture = liftText[1];
 			
 		}
